@@ -15,6 +15,7 @@ public class PlayerTransformationStateHandler : MonoBehaviour {
         WereWolf,
         MoonChild,
         Hybrid,
+        Shadow,
     }
 
     [SerializeField] UI_SkillTree _skillTree;
