@@ -37,8 +37,25 @@ public class Player : MonoBehaviour
 
     private void PlayerSkills_OnSkillUnlocked(object sender, PlayerSkills.OnSkillUnlockedArgs e)
     {
+        // Skills with an ability go into the next slot of the skill bar; the others learn none.
+        AbilitySystem abilitySystem = GetComponent<AbilityInterface>().AbilitySystem;
         switch (e.skillType)
         {
+            case PlayerSkills.SkillType.MoonDash:
+                abilitySystem.LearnSkill(Abilities.Instance.MoonDash);
+                break;
+            case PlayerSkills.SkillType.CelestialWhip:
+                abilitySystem.LearnSkill(Abilities.Instance.CelestialWhip);
+                break;
+            case PlayerSkills.SkillType.Decoy:
+                abilitySystem.LearnSkill(Abilities.Instance.Decoy);
+                break;
+            case PlayerSkills.SkillType.OmniscientRay:
+                abilitySystem.LearnSkill(Abilities.Instance.OmniscientRay);
+                break;
+            case PlayerSkills.SkillType.Enlighten:
+                abilitySystem.LearnSkill(Abilities.Instance.Enlighten);
+                break;
         }
     }
 

@@ -40,6 +40,22 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void ADecoyedPlayerIsNotSpottedButTheDecoyIs()
+    {
+        Unlock("MoonsBlessing", "MoonDash", "CelestialWhip", "Decoy");
+        var enemy = Enemy<EnemyMeleeBehaviour>();
+        InFrontOf(enemy, 3, "Alpha3");
+        Run("x5");
+        Assert.True(In(enemy, "Base.Patrol"));
+
+        Unlock("MCFlowState", "Enlighten");
+        Run("x250");
+        InFrontOf(enemy, 4);
+        Run("Alpha3", "x5");
+        Assert.True(In(enemy, "Base.AttackSubMachine.ChasePlayer"));
+    }
+
+    [Fact]
     public void TheRangedEnemyShootsArrowsThatHitThePlayerOrAnEnemyAndEnd()
     {
         var archer = Enemy<EnemyRangeBehaviour>();
