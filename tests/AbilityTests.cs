@@ -29,6 +29,16 @@ public class AbilityTests : GameTest
     }
 
     [Fact]
+    public void MoonDashPassesThroughAnEnemy()
+    {
+        Unlock("MoonsBlessing", "MoonDash");
+        var enemy = Enemy<EnemyMeleeBehaviour>();
+        InFrontOf(enemy, 1.2f);
+        Run("D", "D Alpha1", "D");
+        Assert.True(Position.x > enemy.transform.position.x + 1);
+    }
+
+    [Fact]
     public void TheWhipShowsItsColliderFromAThirdToHalfASecondAndDestroysTheEnemyInIt()
     {
         Unlock("MoonsBlessing", "MoonDash", "CelestialWhip");
