@@ -118,10 +118,7 @@ public class Game
     {
         var player = Host.Prefab(Make("Player", tag: "Player", layer: 8));
         player.AddComponent<Rigidbody2D>().gravityScale = 4;
-        Box(player, 0.8f, 1);
-        var feet = player.AddComponent<CircleCollider2D>();
-        feet.radius = 0.3f;
-        feet.offset = new Vector2(0, -0.4f);
+        Body(player);
         player.AddComponent<AudioSource>();
         var controller = player.AddComponent<CharacterController2D>();
         var stats = player.AddComponent<PlayerStats>();
@@ -212,10 +209,7 @@ public class Game
     {
         var decoy = Host.Prefab(Make(name, tag: "Decoy"));
         decoy.AddComponent<Rigidbody2D>();
-        Box(decoy, 0.8f, 1);
-        var feet = decoy.AddComponent<CircleCollider2D>();
-        feet.radius = 0.3f;
-        feet.offset = new Vector2(0, -0.4f);
+        Body(decoy);
         Make("Sprite", decoy.transform).AddComponent<Animator>();
         decoy.AddComponent<DecoyController2D>().Set("_moveDir", new Vector3(1, 0, 0)).Set("_lifeTime", 3);
         return decoy;
@@ -275,6 +269,15 @@ public class Game
         var gameObject = new GameObject(name) { tag = tag, layer = layer };
         gameObject.transform.SetParent(parent, false);
         return gameObject;
+    }
+
+    /// <summary>The player's shape, which its decoys share: a box body over round feet.</summary>
+    static void Body(GameObject gameObject)
+    {
+        Box(gameObject, 0.8f, 1);
+        var feet = gameObject.AddComponent<CircleCollider2D>();
+        feet.radius = 0.3f;
+        feet.offset = new Vector2(0, -0.4f);
     }
 
     static BoxCollider2D Box(GameObject gameObject, float width, float height, bool trigger = false)

@@ -42,8 +42,6 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 forward => new Vector3(0, 0, 1);
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -125,13 +123,11 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size)
         {
             this.center = center;
-            this.size = size;
             min = center - size / 2;
             max = center + size / 2;
         }
 
         public Vector3 center { get; }
-        public Vector3 size { get; }
         public Vector3 min { get; }
         public Vector3 max { get; }
     }
