@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -323,17 +324,19 @@ public class Game
                     return Map() + Status();
                 case "click":
                     var button = Find<Button>(words[1]);
-                    if (button.IsInteractable()) button.onClick.Invoke();
+                    if (button.IsInteractable()) Handle(button.onClick.Invoke);
                     Host.Step();
                     break;
                 case "slide":
-                    Find<Slider>(words[1]).value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                    var slider = Find<Slider>(words[1]);
+                    float value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                    Handle(() => slider.value = value);
                     Host.Step();
                     break;
                 case "hover":
                 case "leave":
                     var pointer = Find<PointerEvents>(words[1]);
-                    (words[0] == "hover" ? pointer.onEnter : pointer.onExit).Invoke();
+                    Handle((words[0] == "hover" ? pointer.onEnter : pointer.onExit).Invoke);
                     Host.Step();
                     break;
                 default:
@@ -355,6 +358,19 @@ public class Game
             return "? " + e.Message;
         }
         return Status();
+    }
+
+    /// <summary>Runs a UI handler as Unity's event system does: an exception it throws is logged and the game goes on.</summary>
+    static void Handle(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
+        }
     }
 
     static T Find<T>(string name) where T : Component =>
