@@ -132,7 +132,7 @@ namespace UnityEngine
                 for (int axis = 0; axis < 2; axis++)
                 {
                     float o = axis == 0 ? origin.x : origin.y, d = axis == 0 ? direction.x : direction.y;
-                    float min = (axis == 0 ? b.min.x : b.min.y) - radius, max = (axis == 0 ? b.max.x : b.max.y) + radius;
+                    float min = Min(b, axis) - radius, max = Max(b, axis) + radius;
                     if (Math.Abs(d) < 1e-6f)
                     {
                         if (o < min || o > max) exit = -1;
@@ -157,7 +157,7 @@ namespace UnityEngine
         {
             var colliders = Colliders();
             var bodyOf = _bodyOf;
-            var solids = colliders.Where(c => !c.isTrigger).Select(c => (collider: c, bounds: c.bounds)).ToList();
+            var solids = colliders.Where(c => !c.isTrigger).ToList();
             foreach (var body in bodyOf.Values.Where(b => b != null).Distinct().ToList())
             {
                 Vector2 move;
@@ -171,9 +171,9 @@ namespace UnityEngine
                     body.velocity += gravity * body.gravityScale * deltaTime;
                     move = body.velocity * deltaTime;
                 }
-                var own = solids.Where(c => bodyOf[c.collider] == body).Select(c => c.collider).ToList();
+                var own = solids.Where(c => bodyOf[c] == body).ToList();
                 var reach = new Bounds(body.transform.position, new Vector3(Math.Abs(move.x) * 2 + 8, Math.Abs(move.y) * 2 + 8));
-                var others = solids.Where(c => bodyOf[c.collider] != body && Overlap(c.bounds, reach, 0)).Select(c => c.collider).ToList();
+                var others = solids.Where(c => bodyOf[c] != body && Overlap(c.bounds, reach, 0)).ToList();
                 for (int axis = 0; axis < 2; axis++)
                 {
                     float step = axis == 0 ? move.x : move.y, allowed = Sweep(own, others, axis, step);
