@@ -108,12 +108,13 @@ namespace UnityEngine.Events
             return copy;
         }
 
+        /// <summary>A listener's exception comes out as it was thrown, as from a delegate.</summary>
         protected void InvokePersistent(object argument)
         {
             foreach (var (target, method) in _persistent.Where(p => p.target != null))
             {
                 var info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
-                info.Invoke(target, info.GetParameters().Length == 0 ? null : new[] { argument });
+                info.Invoke(target, BindingFlags.DoNotWrapExceptions, null, info.GetParameters().Length == 0 ? null : new[] { argument }, null);
             }
         }
     }
