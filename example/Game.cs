@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -369,7 +368,7 @@ public class Game
         }
         catch (Exception e)
         {
-            Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
+            Debug.LogException(e);
         }
     }
 
@@ -392,14 +391,14 @@ public class Game
             var sprite = player.transform.GetChild(0);
             parts.Add($"pos={(Vector2)player.transform.position} vel={player.GetComponent<Rigidbody2D>().velocity} scale={player.transform.localScale.x}");
             parts.Add($"health={canvas.Find("HealthBar").GetComponent<Slider>().value:0} {window.Find("LevelText").GetComponent<Text>().text}");
-            if (GameObject.Find("EnlightenedBar") != null) parts.Add($"enlightened={GameObject.Find("EnlightenedBar").GetComponent<Slider>().value:0.00}");
+            if (GameObject.Find("EnlightenedBar") is GameObject enlightened) parts.Add($"enlightened={enlightened.GetComponent<Slider>().value:0.00}");
             parts.Add($"xp={window.Find("ExperienceBar").GetComponent<Slider>().value:0.00} points={skills.GetSkillPoints()}");
             parts.Add($"skills=[{string.Join(",", Enum.GetValues<PlayerSkills.SkillType>().Where(skills.IsSkillUnlocked))}] bar=[{string.Join(", ", slots)}]");
             parts.Add($"state={sprite.GetComponent<PlayerTransformationStateHandler>().GetState()} controller={sprite.GetComponent<Animator>().runtimeAnimatorController?.name ?? "none"}");
         }
         parts.Add($"paused={GameManager.IS_GAME_PAUSED} menus=[{string.Join(",", new[] { "Canvas", "PauseMenu", "SoundMenu", "SettingsPanel" }.Where(m => GameObject.Find(m) != null))}]");
         if (GameObject.Find("SettingsPanel") != null) parts.Add($"settings={GameObject.Find("VolumeText").GetComponent<Text>().text} {GameObject.Find("Speaker").GetComponent<Image>().sprite?.name}");
-        if (GameObject.Find("Tooltip") != null) parts.Add($"tooltip=\"{GameObject.Find("Tooltip").GetComponent<Text>().text.Trim().Replace("\n", " / ")}\"");
+        if (GameObject.Find("Tooltip") is GameObject tooltip) parts.Add($"tooltip=\"{tooltip.GetComponent<Text>().text.Trim().Replace("\n", " / ")}\"");
         var dieMenu = GameObject.FindGameObjectWithTag("DieMenu");
         if (dieMenu != null) parts.Add($"died={dieMenu.transform.GetChild(1).GetComponent<Text>().text}");
         parts.Add($"enemies={GameObject.FindGameObjectsWithTag("Enemy").Length}");
