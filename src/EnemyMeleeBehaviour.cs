@@ -83,8 +83,13 @@ public class EnemyMeleeBehaviour : MonoBehaviour
     public void OnChasePlayerUpdate()
     {
         print("Chase player");
-        // Player may be a decoy object; if it was destroyed this throws, as it is not null
-        // checked.
+        // Player may be a decoy object that has reached the player and is gone; the enemy then
+        // patrols again.
+        if (player == null)
+        {
+            enemyFSM.SetBool("PlayerSpotted", false);
+            return;
+        }
         Vector2 finalTargetDir = player.transform.position - transform.position;
         // Chase force adds onto existing velocity, unlike the ranged enemy which zeroes it first.
         rigidbody.velocity += finalTargetDir.normalized * chaseSpeed * Time.deltaTime;
@@ -130,8 +135,11 @@ public class EnemyMeleeBehaviour : MonoBehaviour
 
     public void GetDamage(int damage)
     {
-        // Health drops, but nothing here acts when it reaches zero.
         health -= damage;
+        if (health <= 0)
+        {
+            Destroy(gameObject);
+        }
     }
 
     private void OnDrawGizmos()

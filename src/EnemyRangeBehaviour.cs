@@ -79,6 +79,13 @@ public class EnemyRangeBehaviour : MonoBehaviour
     [AnimatorStateMachineUtil.StateUpdateMethod("Base.AttackSubMachine.ChasePlayer")]
     public void OnChasePlayerUpdate()
     {
+        // Player may be a decoy object that has reached the player and is gone; the enemy then
+        // patrols again.
+        if (player == null)
+        {
+            enemyFSM.SetBool("PlayerSpotted", false);
+            return;
+        }
         // Velocity is reset each call, so chase speed is only one frame's worth and does not
         // accumulate.
         rigidbody.velocity = Vector2.zero;
@@ -137,6 +144,10 @@ public class EnemyRangeBehaviour : MonoBehaviour
     public void GetDamage(int damage)
     {
         health -= damage;
+        if (health <= 0)
+        {
+            Destroy(gameObject);
+        }
     }
 
     private void OnDrawGizmos()

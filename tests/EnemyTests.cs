@@ -56,6 +56,37 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void AnEnemyWhoseDecoyIsGoneGoesBackToItsPatrol()
+    {
+        Unlock("MoonsBlessing", "MoonDash", "CelestialWhip", "Decoy", "MCFlowState", "Enlighten");
+        // The entry room has no patrol limit for the enemy's sight to meet.
+        Vector3 spawn = Position;
+        var enemy = Enemy<EnemyMeleeBehaviour>();
+        InFrontOf(enemy, 4);
+        enemy.transform.position = spawn + new Vector3(4, 0.1f);
+        Player.transform.position = spawn;
+        Run("D", "Alpha3", "x5");
+        Assert.False(In(enemy, "Base.Patrol"));
+
+        // The decoy returns to the player on the floor above, out of the enemy's sight, and is gone.
+        Place(Tiles("Ground").Where(t => System.Math.Abs(t.position.x - spawn.x) < 1 && t.position.y < spawn.y + 11).OrderBy(t => -t.position.y).First());
+        Run("x200");
+        Assert.True(GameObject.FindGameObjectWithTag("Decoy") == null);
+        Assert.True(In(enemy, "Base.Patrol"));
+    }
+
+    [Fact]
+    public void AnEnemyWhoseHealthRunsOutIsDestroyed()
+    {
+        var enemy = Enemy<EnemyMeleeBehaviour>();
+        var archer = Enemy<EnemyRangeBehaviour>();
+        enemy.GetComponent<EnemyMeleeBehaviour>().GetDamage(1);
+        archer.GetComponent<EnemyRangeBehaviour>().GetDamage(1);
+        Run("");
+        Assert.True(enemy == null && archer == null);
+    }
+
+    [Fact]
     public void TheRangedEnemyShootsArrowsThatHitThePlayerOrAnEnemyAndEnd()
     {
         var archer = Enemy<EnemyRangeBehaviour>();
