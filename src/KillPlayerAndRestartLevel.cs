@@ -6,8 +6,11 @@ public class KillPlayerAndRestartLevel : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Reacts to any collider, not only the player, and reloads by scene name.
-        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        // Reacts to the player only, and reloads by scene name.
+        if (collision.CompareTag("Player"))
+        {
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        }
     }
 
 }

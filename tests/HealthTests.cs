@@ -60,7 +60,12 @@ public class HealthTests : GameTest
     public void TheKillZoneUnderTheLevelLoadsItAgain()
     {
         var generator = Object.FindObjectOfType<LevelGenerator>();
-        Player.transform.position = GameObject.Find("KillZone").transform.position;
+        Vector3 killZone = GameObject.Find("KillZone").transform.position;
+        Enemy<EnemyMeleeBehaviour>().transform.position = killZone;
+        Run("");
+        Assert.True(generator != null);
+
+        Player.transform.position = killZone;
         Run("");
         Assert.True(generator == null);
         Assert.NotNull(Object.FindObjectOfType<LevelGenerator>());
