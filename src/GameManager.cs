@@ -106,9 +106,9 @@ public class GameManager : MonoBehaviour
             pauseMenu.SetActive(false);
 
             UI_Tooltip.HideTooltip_Static();
-
-            OnGamePauseStateChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        OnGamePauseStateChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public void SoundMenu()
